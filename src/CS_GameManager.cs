@@ -1740,7 +1740,7 @@ public class CS_GameManager : MonoBehaviour {
 				if (gValueHolder.gameType == 0) {
 					gValueHolder.AddCoins(gValueHolder.bonus_gotall_0);
 				} else {
-					gValueHolder.AddCoins(gValueHolder.bonus_gotall_0);
+					gValueHolder.AddCoins(gValueHolder.bonus_gotall_1);
 				}
 				gSoundMachine.PlaySE(If_purchase);
 				Reset();
