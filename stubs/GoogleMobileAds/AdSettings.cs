@@ -1,0 +1,22 @@
+// Stand-in for the mobile ads plug-in (GoogleMobileAds.Api): the device setting the plug-in depends on.
+// There is no ad server here; a load succeeds, or fails with a network message while Offline is set.
+namespace GoogleMobileAds.Api
+{
+	public static class AdSettings
+	{
+		// Set by the host (its --offline) or a test: every ad load fails as on a device without network.
+		public static bool Offline;
+
+		// The message a failed load carries while Offline is set.
+		internal const string NetworkErrorMessage = "Network Error";
+
+		// A fresh plug-in state for a new host world (Host.Reset cannot reach this assembly):
+		// online, no banner made yet, a new rewarded-video instance with no handlers.
+		public static void Reset()
+		{
+			Offline = false;
+			BannerView.Current = null;
+			RewardBasedVideoAd.instance = null;
+		}
+	}
+}
