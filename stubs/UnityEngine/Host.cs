@@ -43,6 +43,7 @@ namespace UnityEngine
 			Physics.ResetState();
 			Input.ResetState();
 			AudioListener.ResetState();
+			RenderSettings.ResetState();
 		}
 		static void Drop(GameObject go)
 		{

@@ -85,7 +85,10 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+		public static Color ambientLight;
+
+		// A new world's lighting.
+		internal static void ResetState() => ambientLight = new Color(0.21f, 0.23f, 0.26f, 1f);
 	}
 
 	// Legacy GUI elements (screen-space texture and text).
