@@ -1,5 +1,8 @@
 // Stand-in for the mobile ads plug-in (GoogleMobileAds.Api): the device setting the plug-in depends on.
 // There is no ad server here; a load succeeds, or fails with a network message while Offline is set.
+using System;
+using UnityEngine;
+
 namespace GoogleMobileAds.Api
 {
 	public static class AdSettings
@@ -9,6 +12,22 @@ namespace GoogleMobileAds.Api
 
 		// The message a failed load carries while Offline is set.
 		internal const string NetworkErrorMessage = "Network Error";
+
+		// How every ad's load answers: on a later frame (Host.Schedule), failed while Offline, else loaded;
+		// an ad that is gone by then (destroyed) answers nothing.
+		internal static void AnswerLoad(Func<bool> gone, Action loaded, Action<AdFailedToLoadEventArgs> failed)
+		{
+			Host.Schedule(0f, () => {
+				if (gone()) {
+					return;
+				}
+				if (Offline) {
+					failed(new AdFailedToLoadEventArgs { Message = NetworkErrorMessage });
+				} else {
+					loaded();
+				}
+			});
+		}
 
 		// A fresh plug-in state for a new host world (Host.Reset cannot reach this assembly):
 		// online, no banner made yet, a new rewarded-video instance with no handlers.

@@ -29,17 +29,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Host.Schedule(0f, () => {
-				// A destroyed banner reports nothing.
-				if (Destroyed) {
-					return;
-				}
-				if (AdSettings.Offline) {
-					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = AdSettings.NetworkErrorMessage });
-				} else {
-					OnAdLoaded?.Invoke(this, EventArgs.Empty);
-				}
-			});
+			AdSettings.AnswerLoad(() => Destroyed, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
 		}
 
 		public void Show()

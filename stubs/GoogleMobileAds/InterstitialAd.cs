@@ -28,17 +28,10 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Host.Schedule(0f, () => {
-				if (destroyed) {
-					return;
-				}
-				if (AdSettings.Offline) {
-					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = AdSettings.NetworkErrorMessage });
-				} else {
-					loaded = true;
-					OnAdLoaded?.Invoke(this, EventArgs.Empty);
-				}
-			});
+			AdSettings.AnswerLoad(() => destroyed, () => {
+				loaded = true;
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			}, e => OnAdFailedToLoad?.Invoke(this, e));
 		}
 
 		public bool IsLoaded()

@@ -40,14 +40,10 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			Host.Schedule(0f, () => {
-				if (AdSettings.Offline) {
-					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = AdSettings.NetworkErrorMessage });
-				} else {
-					loaded = true;
-					OnAdLoaded?.Invoke(this, EventArgs.Empty);
-				}
-			});
+			AdSettings.AnswerLoad(() => false, () => {
+				loaded = true;
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			}, e => OnAdFailedToLoad?.Invoke(this, e));
 		}
 
 		public bool IsLoaded()

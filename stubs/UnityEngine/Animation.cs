@@ -23,16 +23,11 @@ namespace UnityEngine
 		public AnimationClip clip;   // the default clip
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			states[newName] = new AnimationState { clip = clip, name = newName };
-		}
-
 		// Host helper: adds a clip of the given length under its name; the first becomes the default clip.
 		public AnimationClip AddClip(string name, float length)
 		{
 			AnimationClip c = new AnimationClip { name = name, length = length };
-			AddClip(c, name);
+			states[name] = new AnimationState { clip = c, name = name };
 			if (clip == null) clip = c;
 			return c;
 		}

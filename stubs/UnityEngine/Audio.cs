@@ -19,7 +19,6 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; lastOneShot = null; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
 
 	public class AudioListener : Behaviour

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject?.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public bool CompareTag(string t) => gameObject.tag == t;
 
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -89,13 +88,6 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMethod(GetType(), method, -1);
 			if (m != null) Invoke(this, m, m.GetParameters().Length == 0 ? null : new object[1]);
-		}
-
-		// Calls a method with one argument (OnTriggerEnter(other) and the like) if the script has it.
-		internal void Message(string method, object arg)
-		{
-			MethodInfo m = FindMethod(GetType(), method, 1);
-			if (m != null) Invoke(this, m, m.GetParameters().Length == 0 ? null : new[] { arg });
 		}
 
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();

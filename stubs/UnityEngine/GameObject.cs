@@ -18,7 +18,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -27,15 +26,10 @@ namespace UnityEngine
 			Attach(transform);
 			if (!isPrefab) Host.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
-		}
 
 		public GameObject gameObject => this;
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => !destroyed && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 		public bool detectCollisions = true;
-		public float mass = 1f, drag, angularDrag = 0.05f;
+		public float mass = 1f, drag;
 		public RigidbodyConstraints constraints;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }

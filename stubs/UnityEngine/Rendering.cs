@@ -50,7 +50,6 @@ namespace UnityEngine
 		public Material[] materials
 		{
 			get { for (int i = 0; i < mats.Length; i++) Own(i); return (Material[])mats.Clone(); }
-			set { sharedMaterials = value; }
 		}
 		public Material material
 		{
