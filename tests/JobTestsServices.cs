@@ -23,12 +23,6 @@ public class JobTestsServices
 		w.Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", c.x, c.y));
 	}
 
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++) Host.Frame();
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void J9_NotEnoughCoins_MoneyPanel()
 	{
@@ -53,7 +47,7 @@ public class JobTestsServices
 		Assert.True(vh.open_shopping && Ui("Pf_GUI_Menu(Clone)/shop").activeInHierarchy);
 		w.Run("tap 43329", "frames 1", "press start", "frames 2", "tap 12452");
 		Assert.False(panel.activeInHierarchy);
-		Until(() => vh.gameType == 0);	// the challenge machine's practice button switches machine
+		w.Until(() => vh.gameType == 0);	// the challenge machine's practice button switches machine
 	}
 
 	[Fact]
@@ -84,10 +78,10 @@ public class JobTestsServices
 			int coins = vh.coins;
 			w.Run("tap 58854");
 			Assert.Equal(coins + (type == 0 ? vh.bonus_gotall_0 : vh.bonus_gotall_1), vh.coins);
-			Until(() => w.GameManager.gameState == 10 && count() > 0);	// a new board
+			w.Until(() => w.GameManager.gameState == 10 && count() > 0);	// a new board
 			if (type == 1) {
 				w.Run("frames 2", "tap 77854");
-				Until(() => vh.gameType == 0 && w.GameManager.gameState == 10);
+				w.Until(() => vh.gameType == 0 && w.GameManager.gameState == 10);
 			}
 		}
 	}
@@ -251,11 +245,11 @@ public class JobTestsServices
 		a.Run("drag 200 0");	// the camera moved once: no camera tip after the plays
 		for (int type = 0; type < 2; type++) {	// a round on each machine (a board never played is made anew)
 			a.Run("press start", "frames 150", "press H 40", "press V 40");
-			Until(() => a.GameManager.gameState == 10);
+			a.Until(() => a.GameManager.gameState == 10);
 			if (type == 0) { a.Run("goal"); Click(a, 0); }	// a prize in the catalog
 			boards[type] = Ids(type == 0 ? pm.prizeArray_0 : pm.prizeArray_1);
 			a.Run("frames 2", type == 0 ? "tap 77854" : "frames 1");
-			Until(() => vh.gameType == 1 && a.GameManager.gameState == 10);
+			a.Until(() => vh.gameType == 1 && a.GameManager.gameState == 10);
 		}
 		a.Run("tap 5486", "slider slider_sound 0.5", "tap 87221", "tap 12365", "tap 59844", "frames 5");
 		var saved = (vh.coins, vh.language, vh.toggleSound, vh.soundVolume, vh.ever_camera_move, vh.runCount, string.Join(",", vh.prizeTable.Select(p => p.own)));
@@ -266,7 +260,7 @@ public class JobTestsServices
 		Assert.Equal(saved, (vh.coins, vh.language, vh.toggleSound, vh.soundVolume, vh.ever_camera_move, vh.runCount - 1, string.Join(",", vh.prizeTable.Select(p => p.own))));
 		Assert.Equal(boards[0], Ids(b.PrizeManager.prizeArray_0));
 		b.Run("tap 77854");
-		Until(() => vh.gameType == 1 && b.GameManager.gameState == 10);
+		b.Until(() => vh.gameType == 1 && b.GameManager.gameState == 10);
 		Assert.Equal(boards[1], Ids(b.PrizeManager.prizeArray_1));
 	}
 }

@@ -151,7 +151,7 @@ public class RuleTests
 	{
 		using var w = new TestWorld();
 		w.ToMachine(0).Run("tap 77854");			// to the challenge machine: its board made, the practice one as dummies
-		for (int i = 0; i < 3000 && (w.ValueHolder.gameType != 1 || w.GameManager.gameState != 10); i++) Host.Frame();
+		w.Until(() => w.ValueHolder.gameType == 1 && w.GameManager.gameState == 10);
 		CS_PrizeManager pm = w.PrizeManager;
 		List<(int, float, Vector3, Quaternion)> Board(List<GameObject> b) =>
 			b.Select(g => (g.GetComponent<CS_Prize>().pPrizeID, g.GetComponent<CS_Prize>().pScale, g.transform.position, g.transform.rotation)).ToList();

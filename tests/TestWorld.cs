@@ -44,8 +44,14 @@ public sealed class TestWorld : IDisposable
 	public TestWorld ToMachine(int gameType)
 	{
 		ToTitle().Run("tap 12356", gameType == 0 ? "tap 94527" : "tap 6589");
-		for (int i = 0; i < 3000 && (GameManager == null || GameManager.gameState != 10); i++) Host.Frame();
-		Assert.Equal(10, GameManager.gameState);
+		return Until(() => GameManager != null && GameManager.gameState == 10);
+	}
+
+	// Runs frames until done (at most 3000, 50 s of game time), which must then hold.
+	public TestWorld Until(Func<bool> done)
+	{
+		for (int i = 0; i < 3000 && !done(); i++) Host.Frame();
+		Assert.True(done());
 		return this;
 	}
 
