@@ -116,11 +116,12 @@ public static class Commands
 		PrintCamera();
 	}
 
-	// Two fingers side by side spreading apart by d pixels (negative: pinching together).
+	// Two fingers side by side spreading apart by d pixels (negative: pinching together, from far
+	// enough apart that they end 80 px apart and never cross).
 	public static void Pinch(float d, int frames)
 	{
 		if (ValueHolder == null) return;
-		Vector2 c = CameraArea(), half = new Vector2(80f, 0f), move = new Vector2(d / 2f, 0f);
+		Vector2 c = CameraArea(), half = new Vector2(Math.Max(80f, 40f - d / 2f), 0f), move = new Vector2(d / 2f, 0f);
 		Gesture(new[] { c - half, c + half }, new[] { -move, move }, Math.Max(1, frames));
 		PrintCamera();
 	}

@@ -204,6 +204,7 @@ public class JobTestsServices
 			CS_ValueHolder vh = w.ToTitle().ValueHolder;
 			GameObject notice = Ui("Pf_GUI_Menu(Clone)/cutIn_network");
 			Assert.True(notice.activeInHierarchy);
+			Assert.False(Ui("Pf_GUI_Title(Clone)/touchTheScreen").activeInHierarchy);	// the notice answers after the title started
 			w.Run("tap 33266");
 			Assert.False(notice.activeInHierarchy);
 			w.Run("frames 7260");	// 121 s of real time: the failed loads are retried (and fail again)

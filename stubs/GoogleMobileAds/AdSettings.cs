@@ -13,11 +13,14 @@ namespace GoogleMobileAds.Api
 		// The message a failed load carries while Offline is set.
 		internal const string NetworkErrorMessage = "Network Error";
 
-		// How every ad's load answers: on a later frame (Host.Schedule), failed while Offline, else loaded;
+		// Real seconds a load takes to answer: a network round trip.
+		const float LoadSeconds = 1f;
+
+		// How every ad's load answers: after LoadSeconds of real time (Host.Schedule), failed while Offline, else loaded;
 		// an ad that is gone by then (destroyed) answers nothing.
 		internal static void AnswerLoad(Func<bool> gone, Action loaded, Action<AdFailedToLoadEventArgs> failed)
 		{
-			Host.Schedule(0f, () => {
+			Host.Schedule(LoadSeconds, () => {
 				if (gone()) {
 					return;
 				}
