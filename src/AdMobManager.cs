@@ -78,13 +78,15 @@ public class AdMobManager : MonoBehaviour
         if (0 < timeStamp_error_banner && 120f < timeStamp_current - timeStamp_error_banner)
         {
             // The stamp is reset before the request, so a new failure can arm it again and the
-            // same frame cannot request twice.
+            // same frame cannot request twice. The failed ad is destroyed before another is made.
             timeStamp_error_banner = -1f;
+            bannerView.Destroy();
             RequestBanner();
         }
         if (0 < timeStamp_error_interstitial && 120f < timeStamp_current - timeStamp_error_interstitial)
         {
             timeStamp_error_interstitial = -1f;
+            interstitial.Destroy();
             RequestInterstitial();
         }
         if (0 < timeStamp_error_reward && 120f < timeStamp_current - timeStamp_error_reward)

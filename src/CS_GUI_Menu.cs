@@ -483,7 +483,11 @@ public class CS_GUI_Menu : MonoBehaviour
 					if (this.gValueHolder.open_menu_pause) {
 						this.menu.SetActive (true);
 					}else {
-						Time.timeScale = this.gValueHolder.timeScale;
+						if (SceneManager.GetActiveScene ().name == "SceneTitle") {
+							Time.timeScale = 1.0f;
+						}else {
+							Time.timeScale = this.gValueHolder.timeScale;
+						}
 						this.gSoundMachine.RetrieveBGM ();
 					}
 				}

@@ -197,11 +197,11 @@ public class CS_GameManager : MonoBehaviour {
 		
 		Vector3 pos;
 		
-		pos = gCamera.transform.position;
+		pos = gCamera.transform.localPosition;
 		// The camera sits on the root's -Z axis. Distance is kept as a negative z, and every clamp
 		// below compares against -camera_dst_max and -camera_dst_min.
 		pos.z = -camera_dst_ini;
-		gCamera.transform.position = pos;
+		gCamera.transform.localPosition = pos;
 		
 		// Run this after z is set so the starting field of view matches the scaled starting
 		// distance.
@@ -964,7 +964,7 @@ public class CS_GameManager : MonoBehaviour {
 			// entry. State 7 runs at double time scale for 3 s, then state 8 waits 2 s.
 			case 0:
 				if (10.0f < pTimer) {
-					SetGameState(7);
+					SetGameState(1);
 				}
 				break;
 			case 1:

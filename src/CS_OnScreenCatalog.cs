@@ -586,7 +586,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 			pCamera.gameObject.SetActive (false);
 			
 			pLight.gameObject.SetActive (false);
-			pAnimeTransform.gameObject.SetActive (true);
+			pAnimeTransform.gameObject.SetActive (false);
 
 			if(pBGM != null){
 				gSoundMachine.StopSubBGM();				
@@ -716,7 +716,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 					for(i=0;i<2;i++){
 						int	v=count%10;
 						tex = pNumArray_32x48[v];
-						px=(244.0f-(pw * i))*gValueHolder.Hi_w;
+						px=244.0f*gValueHolder.Hi_w-(pw * i);
 						GUI.DrawTexture(new Rect(px,py,pw,ph),tex);
 						count -= v;
 						count /= 10;

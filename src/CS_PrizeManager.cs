@@ -719,9 +719,9 @@ public class CS_PrizeManager : MonoBehaviour
 
 					//プライズハッシュを経由して、プライズテーブルの添え字を作る	((こっちで、numberだけ持っておいても遅いだけだからOK
 					int arrayNum = 0;
-					// Finds the table index for the saved id. There is no bound, so an id missing
-					// from prizeTable runs past the end and throws.
-					while (true) {
+					// Finds the table index for the saved id. An id missing from prizeTable ends the
+					// search at its length, and that prize is passed over.
+					while (arrayNum < gValueHolder.prizeTable.Length) {
 						if (gValueHolder.prizeTable[arrayNum].id == prizeID) {	
 							break;
 						}	else {
@@ -730,7 +730,9 @@ public class CS_PrizeManager : MonoBehaviour
 					}
 					
 					//プライズ生成
-					MakePrize(theGameType, int.Parse(type_token), arrayNum, float.Parse(scale_token), thePosition, theRotation, theReal);
+					if (arrayNum < gValueHolder.prizeTable.Length) {
+						MakePrize(theGameType, int.Parse(type_token), arrayNum, float.Parse(scale_token), thePosition, theRotation, theReal);
+					}
 				}
 			}
 		}

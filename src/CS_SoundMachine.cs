@@ -95,8 +95,9 @@ public class CS_SoundMachine : MonoBehaviour
 		if (theBGM != null) {
 			bool condFlg = false;
 			
-			// Restarts only for a new clip, a stopped source, or a fade in progress. Calling it
-			// again with the track already playing does nothing, so the track does not restart.
+			// Restarts only for a new clip, a stopped source, a sub BGM on the source, or a fade in
+			// progress. Calling it again with the track already playing does nothing, so the track
+			// does not restart.
 			if (pBGM == null) {
 				pBGM = theBGM;
 				condFlg = true;
@@ -105,6 +106,8 @@ public class CS_SoundMachine : MonoBehaviour
 				condFlg = true;
 			}	else if (pAudioSourceBox_BGM.GetComponent<AudioSource>().isPlaying == false) {
 				condFlg = true;
+			}	else if (pAudioSourceBox_BGM.GetComponent<AudioSource>().clip != pBGM) {
+				condFlg = true;			//サブBGMが鳴っているから、メインに戻す
 			}	else if (pState == "FADEOUT") {
 				condFlg = true;			//フェードアウト中だから、もっかい
 			}

@@ -137,7 +137,7 @@ public class JobTestsPlay
 				Host.Frame();
 				if (states[^1] != w.GameManager.gameState) states.Add(w.GameManager.gameState);
 			}
-			Assert.Equal(new[] { 0, 7, 8, 10 }, states);
+			Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 10 }, states);
 			Assert.All(old, o => Assert.True(o == null));
 			Assert.InRange((type == 0 ? w.PrizeManager.prizeArray_0 : w.PrizeManager.prizeArray_1).Count, 6, 13);
 		}

@@ -225,6 +225,11 @@ public class JobTestsServices
 		Assert.Equal("If_start", ch[2].lastOneShot.name);
 		Assert.True(ch[0].isPlaying && ch[0].loop);
 		Assert.Equal("ready_0", ch[0].clip.name);
+		CS_SoundMachine sm = GameObject.FindWithTag("SoundMachine").GetComponent<CS_SoundMachine>();
+		AudioClip ready = ch[0].clip;
+		sm.PlaySubBGM(Resources.Load<AudioClip>("snd/BGM/catalog"));
+		sm.PlayBGM(ready);	// the main track comes back from under a sub BGM
+		Assert.Same(ready, ch[0].clip);
 		w.Run("tap 5486", "slider slider_sound 0.3");
 		Assert.Equal(0.3f, AudioListener.volume);
 		w.Run("tap 12365", "slider slider_sound 0.6");

@@ -165,6 +165,12 @@ public class RuleTests
 		pm.LoadPrizes(1, true);
 		Assert.Equal(board0, Board(pm.prizeArray_0));
 		Assert.Equal(board1, Board(pm.prizeArray_1));
+		// A saved id no longer in the table is passed over; the rest of the board comes back.
+		string[] ids = PlayerPrefs.GetString("prizes1_hashIndex").Split('_');
+		ids[0] = "999";
+		PlayerPrefs.SetString("prizes1_hashIndex", string.Join("_", ids));
+		pm.LoadPrizes(1, true);
+		Assert.Equal(board1.Skip(1), Board(pm.prizeArray_1));
 	}
 
 	[Fact]
