@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class CS_GUI_Display : MonoBehaviour
 {
 	float rewardTimer=0.0f;
-	float pRealtimeSinceStarup=0.0f;
+	float pRealtimeSinceStartup=0.0f;
     
     CS_ValueHolder      gValueHolder;
     CS_Platformer		gPlatformer;
@@ -105,12 +105,11 @@ public class CS_GUI_Display : MonoBehaviour
 		
 		y = -400;
 		if (gValueHolder.adState<2) y+= 1200 - gValueHolder.logicalBottomLine;
-		GameObject targetObject = transform.Find ("inst_operation").gameObject;
-		targetObject.transform.localPosition  = 
+		inst_operation.transform.localPosition  = 
 		new Vector3 (
-			targetObject.transform.localPosition.x,
+			inst_operation.transform.localPosition.x,
 			y,
-			targetObject.transform.localPosition.z
+			inst_operation.transform.localPosition.z
 		);
         
         // Images and texts are set while the objects are still active, before they are hidden
@@ -237,7 +236,7 @@ public class CS_GUI_Display : MonoBehaviour
 					print ("よって待機時間は"+rewardTimer);
 					
 					// メインループの呼び出し速度調整用タイマーを更新しておく。
-					pRealtimeSinceStarup = Time.realtimeSinceStartup;
+					pRealtimeSinceStartup = Time.realtimeSinceStartup;
 				}
 				
 				// 各パネルの文字を更新（倍率、待機時間）
@@ -252,10 +251,10 @@ public class CS_GUI_Display : MonoBehaviour
 				if ( 0 < rewardTimer) 
 				{
 					// タイマーを減らす。前回の呼出からの差分を反映。
-					float dT         = Time.realtimeSinceStartup - pRealtimeSinceStarup;
+					float dT         = Time.realtimeSinceStartup - pRealtimeSinceStartup;
 					// Storing the current time before subtracting makes each frame take off only
 					// the real time since the previous frame, unaffected by Time.timeScale.
-					pRealtimeSinceStarup = Time.realtimeSinceStartup;
+					pRealtimeSinceStartup = Time.realtimeSinceStartup;
 					rewardTimer -= dT;
 					
 					// 計算してみて マイナスなら ゼロにする
@@ -871,11 +870,11 @@ public class CS_GUI_Display : MonoBehaviour
 	
 	/// <summary>
 	/// Writes theNum into theKeta digit images named keta_0, keta_1 and so on, with keta_0 as the
-	/// ones digit. Once the remaining value reaches zero, higher digits show 0 when phillZero is
+	/// ones digit. Once the remaining value reaches zero, higher digits show 0 when fillZero is
 	/// true and are hidden when it is false. For example, 42 in four digits gives 2,4,0,0 or 2,4
 	/// followed by two hidden digits.
 	/// </summary>
-	public void DspNumber (int theKeta, int theNum, GameObject theTarget, Sprite[] theNumArray, bool phillZero)
+	public void DspNumber (int theKeta, int theNum, GameObject theTarget, Sprite[] theNumArray, bool fillZero)
 	{
 		bool b=false;
 		for (int i=0; i<theKeta; i++) 
@@ -888,7 +887,7 @@ public class CS_GUI_Display : MonoBehaviour
 			Image k1 = k.GetComponent<UnityEngine.UI.Image>();
 			if (b==true) 
 			{
-				if (phillZero == true) 
+				if (fillZero == true) 
 				{
 					k1.sprite = theNumArray [0];
 				}

@@ -63,7 +63,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 	private float	pSlaveX;
 	private float	pSpeed;
 	
-	private float	pRealtimeSinceStarup;
+	private float	pRealtimeSinceStartup;
 	private string	pAnimationName;
 	
   private CS_Canvas gCanvas;
@@ -108,25 +108,25 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 	
 	void	Start()
 	{
-		gPrizeManager	= GameObject.FindWithTag ("PrizeManager").GetComponent<CS_PrizeManager> ()as CS_PrizeManager;
-		gValueHolder	= GameObject.FindWithTag ("ValueHolder").GetComponent<CS_ValueHolder> ()as CS_ValueHolder;
-		gSoundMachine	= GameObject.FindWithTag ("SoundMachine").GetComponent<CS_SoundMachine> ()as CS_SoundMachine;
+		gPrizeManager	= GameObject.FindWithTag ("PrizeManager").GetComponent<CS_PrizeManager> ();
+		gValueHolder	= GameObject.FindWithTag ("ValueHolder").GetComponent<CS_ValueHolder> ();
+		gSoundMachine	= GameObject.FindWithTag ("SoundMachine").GetComponent<CS_SoundMachine> ();
 		
 		GameObject gcv	= GameObject.FindWithTag ("Canvas");
 		if(gcv==null)	{	print ("カタログ:カンバスが見つからないよ！");	}
-		else	{	gCanvas	= gcv.GetComponent<CS_Canvas> ()as CS_Canvas;	}
+		else	{	gCanvas	= gcv.GetComponent<CS_Canvas> ();	}
 
 		Vector3	v;
-		pGUITexture	= base.transform.Find ("pGUITexture").GetComponent<GUITexture>()as GUITexture;
+		pGUITexture	= base.transform.Find ("pGUITexture").GetComponent<GUITexture>();
 		v = pGUITexture.transform.localPosition;
 		v.z = 10000000.0f;
 		pGUITexture.transform.localPosition = v;
 		pGUITexture.gameObject.SetActive (false);
 		
-		pCamera	= base.transform.Find ("pCamera").GetComponent<Camera>()as Camera;
+		pCamera	= base.transform.Find ("pCamera").GetComponent<Camera>();
 		pCamera.gameObject.SetActive (false);
 		
-		pLight	= base.transform.Find ("pLight").GetComponent<Light>()as Light;
+		pLight	= base.transform.Find ("pLight").GetComponent<Light>();
 		pLight.gameObject.SetActive (false);
 		
 		pAnimeTransform	= base.transform.Find ("pAnimeObject");
@@ -175,8 +175,8 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 			if (pTransition) {
 				// Real time is used because timeScale is 0 while the catalog is open.
 				// Time.deltaTime would stay 0 and the slide would never move.
-				float	rtDelta=Time.realtimeSinceStartup-pRealtimeSinceStarup;
-				pRealtimeSinceStarup=Time.realtimeSinceStartup;
+				float	rtDelta=Time.realtimeSinceStartup-pRealtimeSinceStartup;
+				pRealtimeSinceStartup=Time.realtimeSinceStartup;
 
 				pMasterX	+=pSpeed*rtDelta;
 				pSlaveX		+=pSpeed*rtDelta;
@@ -205,9 +205,9 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 	/// </summary>
 	void	ForceAnimation()
 	{
-		float	rtDelta=Time.realtimeSinceStartup-pRealtimeSinceStarup;
-		pRealtimeSinceStarup=Time.realtimeSinceStartup;
-		Animation	a=pAnimeTransform.gameObject.GetComponent<Animation>() as Animation;
+		float	rtDelta=Time.realtimeSinceStartup-pRealtimeSinceStartup;
+		pRealtimeSinceStartup=Time.realtimeSinceStartup;
+		Animation	a=pAnimeTransform.gameObject.GetComponent<Animation>();
 		AnimationState	s=a[pAnimationName];
 		float	time=s.time;
 		time+=rtDelta;
@@ -328,64 +328,64 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 		}
 		
 		GameObject	stageCamera		= GameObject.FindWithTag("MainCamera");
-		Camera		cameraParameter	= stageCamera.GetComponent<Camera >() as Camera;
+		Camera		cameraParameter	= stageCamera.GetComponent<Camera>();
 		
-		float	w;
 		float	x;
 		float	y;
+		float	w;
 		float	h;
 		
 		if(theType==0){
-			w	= 32.0f;
-			x	= 860.0f;
-			y	= 736.0f;
+			x	= 32.0f;
+			y	= 860.0f;
+			w	= 736.0f;
 			h	= 592.0f;
 		}else{
-			w	= 160.0f;
-			x	= 600.0f;
-			y	= 360.0f;
+			x	= 160.0f;
+			y	= 600.0f;
+			w	= 360.0f;
 			h	= 448.0f;
 		}
 		
 		bool	b=false;	//強制 ultra wide
 		if(b){
-			w*=gValueHolder.Hi_w;
-			w+=gValueHolder.offsetX;
+			x*=gValueHolder.Hi_w;
+			x+=gValueHolder.offsetX;
 		}else if(Application.loadedLevelName == "ScenePlay"){
-			w*=gValueHolder.Hi_w;
+			x*=gValueHolder.Hi_w;
 		}else{
-          w = gValueHolder.offsetX + (w*gValueHolder.Hi_w);
+          x = gValueHolder.offsetX + (x*gValueHolder.Hi_w);
 		}
 
 		if(Application.loadedLevelName == "ScenePlay"){
 			// The GUITexture's pixelInset has its origin at the bottom of the screen, so the
 			// top-based layout y is flipped against the camera height.
-			x	= cameraParameter.pixelRect.height - (x*gValueHolder.Hi_h);
+			y	= cameraParameter.pixelRect.height - (y*gValueHolder.Hi_h);
 		}else{
-			x	= cameraParameter.pixelRect.height - gValueHolder.offsetY - (x*gValueHolder.Hi_h);
+			y	= cameraParameter.pixelRect.height - gValueHolder.offsetY - (y*gValueHolder.Hi_h);
 		}
 		
-		pGUITexture.pixelInset	= new Rect (w,x,(y*gValueHolder.Hi_w),(h*gValueHolder.Hi_h));
+		pGUITexture.pixelInset	= new Rect (x,y,(w*gValueHolder.Hi_w),(h*gValueHolder.Hi_h));
 				
 		pCamera.gameObject.SetActive (true);
 		if(theType==0){
-			w	= 16.0f;
-			x	= 976.0f;
+			x	= 16.0f;
+			y	= 976.0f;
 
-			y	= 768.0f;
+			w	= 768.0f;
 			h	= 872.0f;
 		}else{
-			w	= 160.0f;
-			x	= 600.0f;
+			x	= 160.0f;
+			y	= 600.0f;
 
-			y	= 360.0f;
+			w	= 360.0f;
 			h	= 448.0f;
 		}
 
 		// Camera.pixelRect is also measured from the bottom of the screen, so this value is
 		// flipped the same way.
-		pCamera.pixelRect =	new Rect(gValueHolder.offsetX + w*gValueHolder.Hi_w,Screen.height -(gValueHolder.offsetY + x*gValueHolder.Hi_h),
-						y*gValueHolder.Hi_w,
+		pCamera.pixelRect =	new Rect(gValueHolder.offsetX + x*gValueHolder.Hi_w,Screen.height -(gValueHolder.offsetY + y*gValueHolder.Hi_h),
+						w*gValueHolder.Hi_w,
 						h*gValueHolder.Hi_h);
 
 		if(theType==0){
@@ -395,8 +395,8 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 		}
 
 		pAnimeTransform.gameObject.SetActive (true);
-		pRealtimeSinceStarup=Time.realtimeSinceStartup;
-		Animation	a=pAnimeTransform.gameObject.GetComponent<Animation>() as Animation;
+		pRealtimeSinceStartup=Time.realtimeSinceStartup;
+		Animation	a=pAnimeTransform.gameObject.GetComponent<Animation>();
 		float	randomValue=Random.value;
 		if(theType==0){
 			if(randomValue < 0.33f){
@@ -441,7 +441,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 
 		pGUITexture.gameObject.SetActive(false);
 
-		pRealtimeSinceStarup=Time.realtimeSinceStartup;
+		pRealtimeSinceStartup=Time.realtimeSinceStartup;
 		// Speed is -1800*800/640 = -2250 units/s per step. The incoming page starts at ±800, so a
 		// slide takes about 0.36 s. The sign is chosen so the slave always moves toward 0.
 		pSpeed = -1800.0f * theDirection;
@@ -745,7 +745,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 						float	width=(256.0f)*gValueHolder.Hi_w;
 						float	height=(352.0f)*gValueHolder.Hi_h;
 
-						GUI.BeginGroup(new Rect(x,y,(256.0f)*gValueHolder.Hi_w,(352.0f)*gValueHolder.Hi_h));
+						GUI.BeginGroup(new Rect(x,y,width,height));
 
 						// Draws up to 5 digits of the owned count right-aligned, then a × sign
 						// just left of the highest digit. For own=12, "2" is at x 202, "1" at 172,
@@ -806,8 +806,7 @@ public class CS_OnScreenCatalog : MonoBehaviour {
 							// set for the detail view. The prize's own index field is passed, not
 							// the grid slot.
 							Hide (false);
-							count=pDspPrizeArray[i].index;
-							ShowDetails (count,0,0,0);
+							ShowDetails (pDspPrizeArray[i].index,0,0,0);
 						}
 
 						GUI.EndGroup();
