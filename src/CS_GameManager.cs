@@ -310,7 +310,7 @@ public class CS_GameManager : MonoBehaviour {
 					//操作部分であるか判定して、操作があれば検出記録
 					Camera theCamera;
 					theCamera = gSubCamera.GetComponent<Camera>();
-					Ray ray = theCamera.ScreenPointToRay((Vector3)Input.touches[i].position);
+					Ray ray = theCamera.ScreenPointToRay(Input.touches[i].position);
 					RaycastHit hit;
 					
 					if (Physics.Raycast(ray, out hit, 200f, OnlyConpaneMask)) {
@@ -490,48 +490,48 @@ public class CS_GameManager : MonoBehaviour {
 			}
 			
 			
-			Vector3	laylot;
+			Vector3	btnPos;
 			
-			laylot = bt_start.transform.position;
+			btnPos = bt_start.transform.position;
 			// Any non-idle state sinks the button model by 0.3 as visual feedback.
 			if ( 0 < bt_start_state ) {
-				laylot.y = -0.3f;
+				btnPos.y = -0.3f;
 			} else {
-				laylot.y = 0.0f;
+				btnPos.y = 0.0f;
 			}
-			bt_start.transform.position = laylot;
+			bt_start.transform.position = btnPos;
 			
-			laylot = bt_reset.transform.position;
+			btnPos = bt_reset.transform.position;
 			if ( 0 < bt_reset_state ) {
-				laylot.y = -0.3f;
+				btnPos.y = -0.3f;
 			} else {
-				laylot.y = 0.0f;
+				btnPos.y = 0.0f;
 			}
-			bt_reset.transform.position = laylot;
+			bt_reset.transform.position = btnPos;
 			
-			laylot = bt_H.transform.position;
+			btnPos = bt_H.transform.position;
 			if ( 0 < bt_H_state ) {
-				laylot.y = -0.3f;
+				btnPos.y = -0.3f;
 			} else {
-				laylot.y = 0.0f;
+				btnPos.y = 0.0f;
 			}
-			bt_H.transform.position = laylot;
+			bt_H.transform.position = btnPos;
 			
-			laylot = bt_V.transform.position;
+			btnPos = bt_V.transform.position;
 			if ( 0 < bt_V_state ) {
-				laylot.y = -0.3f;
+				btnPos.y = -0.3f;
 			} else {
-				laylot.y = 0.0f;
+				btnPos.y = 0.0f;
 			}
-			bt_V.transform.position = laylot;
+			bt_V.transform.position = btnPos;
 			
-			laylot = bt_FF.transform.position;
+			btnPos = bt_FF.transform.position;
 			if ( 0 < bt_FF_state ) {
-				laylot.y = -0.3f;
+				btnPos.y = -0.3f;
 			} else {
-				laylot.y = 0.0f;
+				btnPos.y = 0.0f;
 			}
-			bt_FF.transform.position = laylot;
+			bt_FF.transform.position = btnPos;
 			
 			//状態依存の処理
 			switch (gameState) {
@@ -1551,7 +1551,7 @@ public class CS_GameManager : MonoBehaviour {
 		theData = gValueHolder.prizeTable[thePrizeIndex];
 		
 		int mode = 10;
-		int clownWill = 0;
+		int crownWon = 0;
 		
 		//*カタログに記入
 		i = theData.own;
@@ -1589,29 +1589,29 @@ public class CS_GameManager : MonoBehaviour {
 		c = size * gValueHolder.big_gold;
 		if ( c <= theSize ) {
 			theData.crown_max = 2;
-			clownWill = 2;
+			crownWon = 2;
 		} else {
 			c = size * gValueHolder.big_silver;
 			if( c <= theSize ) {
 				i = theData.crown_max;
 				if ( i <= 1 ) theData.crown_max = 1;
-				clownWill = 1;
+				crownWon = 1;
 			}
 		}
 		
 		size = theData.size;
 		c = size * gValueHolder.small_gold;
 		// The small awards work the same way, with theSize at or below the threshold. A small
-		// silver does not lower clownWill from a big gold set above.
+		// silver does not lower crownWon from a big gold set above.
 		if ( theSize <= c ) {
 			theData.crown_min = 2;
-			clownWill = 2;
+			crownWon = 2;
 		} else {
 			c = size * gValueHolder.small_silver;
 			if( theSize <= c ) {
 				i = theData.crown_min;
 				if ( i <= 1 ) theData.crown_min = 1;
-				if ( clownWill <= 1 ) clownWill = 1;
+				if ( crownWon <= 1 ) crownWon = 1;
 			}
 		}
 		
@@ -1637,7 +1637,7 @@ public class CS_GameManager : MonoBehaviour {
 			gValueHolder.ohisashiburi = false;
 		}
 		
-		gOnScreenCatalog.ShowDetails(thePrizeIndex, mode, theSize, clownWill);
+		gOnScreenCatalog.ShowDetails(thePrizeIndex, mode, theSize, crownWon);
 	}
 
 	public void CheckBonus() {

@@ -38,62 +38,62 @@ public class CS_Goal : MonoBehaviour {
 	private void OnTriggerEnter(Collider other) {
 
 		//子供オブジェクトの場合は
-		CS_Prize tPriszeScript = null;
+		CS_Prize tPrizeScript = null;
 
 		// The collider may sit on a child of the prize, so the search checks this object and then
 		// up to four parents for a CS_Prize.
 		Transform tTransform = other.gameObject.transform;
 
 		if (tTransform != null) {
-			tPriszeScript = tTransform.GetComponent<CS_Prize> ();
+			tPrizeScript = tTransform.GetComponent<CS_Prize> ();
 		}
 
-		if (tPriszeScript == null) {
+		if (tPrizeScript == null) {
 			tTransform = (tTransform != null) ? tTransform.parent : null;
 			if (tTransform != null) {
-				tPriszeScript = tTransform.GetComponent<CS_Prize> ();
+				tPrizeScript = tTransform.GetComponent<CS_Prize> ();
 			}
 		}
-		if (tPriszeScript == null) {
+		if (tPrizeScript == null) {
 			tTransform = (tTransform != null) ? tTransform.parent : null;
 			if (tTransform != null) {
-				tPriszeScript = tTransform.GetComponent<CS_Prize> ();
+				tPrizeScript = tTransform.GetComponent<CS_Prize> ();
 			}
 		}
-		if (tPriszeScript == null) {
+		if (tPrizeScript == null) {
 			tTransform = (tTransform != null) ? tTransform.parent : null;
 			if (tTransform != null) {
-				tPriszeScript = tTransform.GetComponent<CS_Prize> ();
+				tPrizeScript = tTransform.GetComponent<CS_Prize> ();
 			}
 		}
-		if (tPriszeScript == null) {
+		if (tPrizeScript == null) {
 			tTransform = (tTransform != null) ? tTransform.parent : null;
 			if (tTransform != null) {
-				tPriszeScript = tTransform.GetComponent<CS_Prize> ();
+				tPrizeScript = tTransform.GetComponent<CS_Prize> ();
 			}
 		}
 
 
 		// Objects with no CS_Prize within five levels are only logged and otherwise ignored.
-		if (tPriszeScript == null) {
+		if (tPrizeScript == null) {
 			print ("ゴール：なんだか不明のものとヒットした");
 		} else {
 			//すでに獲得済みフラグが立っているなら
-			if (tPriszeScript.pGoaled) {
+			if (tPrizeScript.pGoaled) {
 				print("ゴール：チェック済みの景品がまたヒットしてますわ");
 				return;
 			}
 
 
 			//景品のメンバ取得
-			int tType = tPriszeScript.pType;
+			int tType = tPrizeScript.pType;
 			// Type, index and size are read before Erase so they are in hand when the manager is
 			// told.
-			int tIndex = tPriszeScript.pPrizeIndex;
-			int tSize = tPriszeScript.pSize;
+			int tIndex = tPrizeScript.pPrizeIndex;
+			int tSize = tPrizeScript.pSize;
 
 			//取れたら消滅させる
-			tPriszeScript.Erase ();
+			tPrizeScript.Erase ();
 			gGameManager.PrizeGoaled (tType, tIndex,tSize);
 		}
 	}

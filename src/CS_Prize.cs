@@ -233,15 +233,13 @@ public class CS_Prize : MonoBehaviour {
 		// Connected bodies are stored in the same order as the joint array so the loops below can
 		// reattach each joint by index.
 		foreach (CharacterJoint cj in characterJointArray) {
-			Rigidbody r = cj.connectedBody;
-			cBodyNumList.Add(r);
+			cBodyNumList.Add(cj.connectedBody);
 			cj.connectedBody = null;
 		}
 		HingeJoint[] hingeJointArray = gameObject.GetComponentsInChildren<HingeJoint>();
 		List<Rigidbody> hBodyNumList = new List<Rigidbody>();
 		foreach (HingeJoint hj in hingeJointArray) {
-			Rigidbody r = hj.connectedBody;
-			hBodyNumList.Add(r);
+			hBodyNumList.Add(hj.connectedBody);
 			hj.connectedBody = null;
 		}
 		//心棒についてもジョイントを切る
@@ -268,15 +266,11 @@ public class CS_Prize : MonoBehaviour {
 		//-------------------------------------------------
 		int i = 0;
 		for (i = 0; i < characterJointArray.Length; i++) {
-			CharacterJoint cj = (CharacterJoint)characterJointArray[i];
-			Rigidbody r = cBodyNumList[i];
-			cj.connectedBody = r;
+			characterJointArray[i].connectedBody = cBodyNumList[i];
 		}
 
 		for (i = 0; i < hingeJointArray.Length; i++) {
-			HingeJoint hj = (HingeJoint)hingeJointArray[i];
-			Rigidbody r = hBodyNumList[i];
-			hj.connectedBody = r;
+			hingeJointArray[i].connectedBody = hBodyNumList[i];
 		}
 
 		// Reconnecting after the scale change makes the joints take up the new sizes and
@@ -460,7 +454,7 @@ public class CS_Prize : MonoBehaviour {
 	//-----------------------------------------------------
 	public void CheckColliders(bool theIsHit) {
 		for (int i = 0; i < pColliderChildren.Count; i++) {
-			GameObject colliderObj = (GameObject)pColliderChildren[i];
+			GameObject colliderObj = pColliderChildren[i];
 			bool isOut = false;
 			int theFloorY = 0;
 			// During a hit check the floor limit rises to 2, so parts only just above the floor

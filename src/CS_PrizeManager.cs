@@ -86,7 +86,7 @@ public class CS_PrizeManager : MonoBehaviour
 		// thePrizeindex is an index into prizeTable, not the prize id. LoadPrizes turns saved ids
 		// back into indexes before calling this.
 		GameObject targetPrefab = SelectPrefab(theType, targetPrefabName);
-		GameObject prizeObj = Instantiate(targetPrefab, thePosition, theRotation) as GameObject;
+		GameObject prizeObj = Instantiate(targetPrefab, thePosition, theRotation);
 
 		//配列に追加
 		int arrayIndex = AddToPrizeArray(theArrayNum, prizeObj);
@@ -104,7 +104,7 @@ public class CS_PrizeManager : MonoBehaviour
 		//モデル生成
 		string targetPrefabName = gValueHolder.prizeTable[thePrizeindex].prefab;
 		GameObject targetPrefab = SelectPrefab(theType, targetPrefabName);
-		GameObject prizeObj = Instantiate(targetPrefab, thePosition, Quaternion.identity) as GameObject;
+		GameObject prizeObj = Instantiate(targetPrefab, thePosition, Quaternion.identity);
 
 		//配列に追加
 		prizeArray_catalog.Add(prizeObj);
@@ -145,9 +145,9 @@ public class CS_PrizeManager : MonoBehaviour
 		
 		////プライズの種類と数決める
 		int sizeNumM, sizeNumS, sizeNumT;
-		int getNum, getNumCand, rareBorder, vinylFlg;
+		int getNum, getNumCand, rareBorder, kindNum;
 		List<int> kindArray, candArray;
-		int kindNum;
+		int vinylFlg;
 
 		//すごく取れやすい演出
 
@@ -216,19 +216,19 @@ public class CS_PrizeManager : MonoBehaviour
 			getNum = 0;
 			getNumCand = 0;
 			rareBorder = 1;
-			kindNum = 0;
+			vinylFlg = 0;
 
 			randCoef = gValueHolder.GetVinylProbability();
 			float probCoef = Random.value;
-			// With vinyl probability p, a roll below p forces vinyl only (kindNum 1), a roll from
-			// p up to 2p bans vinyl (kindNum -1), and anything else leaves the mix open (kindNum
+			// With vinyl probability p, a roll below p forces vinyl only (vinylFlg 1), a roll from
+			// p up to 2p bans vinyl (vinylFlg -1), and anything else leaves the mix open (vinylFlg
 			// 0). For example, p = 0.1 gives 10% vinyl, 10% no vinyl, 80% mixed.
 			if (probCoef < randCoef * 2f) {
 				if (probCoef < randCoef) {
-					kindNum = 1;
+					vinylFlg = 1;
 					print("プライズマネージャ：ビニールが出ます");
 				}	else {
-					kindNum = -1;
+					vinylFlg = -1;
 					print("プライズマネージャ：ビニールは出ません");
 				}
 			}
@@ -273,7 +273,7 @@ public class CS_PrizeManager : MonoBehaviour
 			if (scaleList.Count < getNum)		{	getNum = scaleList.Count;		}
 			if (scaleList.Count < getNumCand)	{	getNumCand = scaleList.Count;	}		//あんまないはず
 
-			kindNum = 0;
+			vinylFlg = 0;
 		}
 
 		//プライズテーブル走査し、どの種類がオッケーかを調べる
@@ -293,11 +293,11 @@ public class CS_PrizeManager : MonoBehaviour
 					}
 				}
 			}	else {	//所持済みなら
-				if (kindNum == 1) {
+				if (vinylFlg == 1) {
 					if (gValueHolder.prizeTable[i].style == 1) {
 						kindArray.Add(i);
 					}
-				}	else if (kindNum == -1) {
+				}	else if (vinylFlg == -1) {
 					if (gValueHolder.prizeTable[i].style == 0) {
 						for (int j = 0; j < rareRand; j++) {
 							kindArray.Add(i);
@@ -342,16 +342,16 @@ public class CS_PrizeManager : MonoBehaviour
 		if (realNum < 0) {	print("種類判定のプログラムがめちゃおかしい");	}
 		////プライズの有機度決める
 		randCoef = Random.value;
-		// vinylFlg is how many owned kinds (1–3) are drawn to fill the remaining slots. Drawing
+		// kindNum is how many owned kinds (1–3) are drawn to fill the remaining slots. Drawing
 		// fewer kinds means more copies of each.
 		if (kindArray.Count == 0) {
-			vinylFlg = 0;
+			kindNum = 0;
 		}	else if (randCoef < 0.2) {
-			vinylFlg = 1;
+			kindNum = 1;
 		}	else if (randCoef < 0.4) {
-			vinylFlg = 2;
+			kindNum = 2;
 		}	else {
-			vinylFlg = 3;
+			kindNum = 3;
 		}
 		
 		//ビニール含めて、とれやすいのを調節するバグがめんどくさいので排除
@@ -367,7 +367,7 @@ public class CS_PrizeManager : MonoBehaviour
 			}
 		}	else {
 			//kindArrayをシャッフル
-			for (int i = 0; i < vinylFlg; i++) {
+			for (int i = 0; i < kindNum; i++) {
 				int randIndex = (int)Mathf.Floor(Random.value * kindArray.Count);		//0~
 				if (randIndex == kindArray.Count) {	randIndex--;	}					//Floorで飛んでくることはないので保険
 				candArray.Add(kindArray[randIndex]);
