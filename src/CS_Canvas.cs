@@ -26,7 +26,7 @@ public class CS_Canvas : MonoBehaviour {
         DontDestroyOnLoad(transform.gameObject);
         SceneManager.sceneLoaded += OnSceneLoaded;
 
-        GameObject g = (GameObject)Instantiate(Pf_GUI_Menu, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject g = Instantiate(Pf_GUI_Menu, new Vector3(0, 0, 0), Quaternion.identity);
         g.transform.SetParent(transform);
         g.transform.localPosition = new Vector3 (0f, 0, 0);
         g.transform.localScale = new Vector3(1, 1, 1);
@@ -69,13 +69,13 @@ public class CS_Canvas : MonoBehaviour {
     }
 
     //シーンが呼ばれたときに呼ばれる関数
-    void OnSceneLoaded(Scene scenename, LoadSceneMode SceneMode)
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        string thesceneName = scenename.name;
-        print("レベルが呼ばれた。シーン名は" + thesceneName);
+        string sceneName = scene.name;
+        print("レベルが呼ばれた。シーン名は" + sceneName);
 
         GameObject g;
-        switch (thesceneName)
+        switch (sceneName)
         {
             case "SceneLoad": //ロード画面：メニュー画面が出ません。
                 ClearUI();
@@ -84,7 +84,7 @@ public class CS_Canvas : MonoBehaviour {
             // This case does not remove an existing overlay; only SceneLoad runs ClearUI.
             case "SceneTitle": //タイトル画面
                 pGUI_Menu.SetButtons(true);
-                g = (GameObject)Instantiate(Pf_GUI_Title, new Vector3(0, 0, 0), Quaternion.identity);
+                g = Instantiate(Pf_GUI_Title, new Vector3(0, 0, 0), Quaternion.identity);
                 g.transform.SetParent(transform);
                 g.transform.localPosition = new Vector3(0, 0, 0);
                 g.transform.localScale = new Vector3(yokoScale, 1, 1);
@@ -98,7 +98,7 @@ public class CS_Canvas : MonoBehaviour {
             case "ScenePlay": //ゲーム進行中画面 ：メニューボタンを出す。
                 pGUI_Menu.SetButtons(true);
 
-                g = (GameObject)Instantiate(Pf_GUI_Display, new Vector3(0, 0, 0), Quaternion.identity);
+                g = Instantiate(Pf_GUI_Display, new Vector3(0, 0, 0), Quaternion.identity);
                 g.transform.SetParent(transform);
                 g.transform.localPosition = new Vector3(0, 0, 0);
                 g.transform.localScale = new Vector3(yokoScale, 1, 1);

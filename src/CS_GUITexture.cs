@@ -5,7 +5,6 @@ public class CS_GUITexture : MonoBehaviour {
 	// Throw away referenced asset Textures when the scene is changed
 	// To use, attach this to all GUITextures
 	void OnDestroy(){
-		GUITexture tempTexture = GetComponent<GUITexture>();
-		tempTexture.texture = null;
+		GetComponent<GUITexture>().texture = null;
 	}
 }

@@ -20,7 +20,7 @@ public class CS_LoadManager : MonoBehaviour {
 	void Awake () {
 
 		//初期設定
-		Screen.sleepTimeout =(int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout =SleepTimeout.NeverSleep;
 
 		//先にキャンバスを出す
 		//キャンバスを設置
@@ -28,14 +28,14 @@ public class CS_LoadManager : MonoBehaviour {
 		// The canvas is created before anything else so the loading screen shows at once, and only
 		// if none already exists.
 		if (tCanvas== null) {
-			tCanvas= Instantiate(Pf_Canvas,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as GameObject;
+			tCanvas= Instantiate(Pf_Canvas,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity);
 		}
 
 
 		//値を保持しているゲームオブジェクトがシーン上にないなら
 		GameObject tValueHolder = GameObject.FindWithTag("ValueHolder");
 		if (tValueHolder== null) {
-			tValueHolder= Instantiate(Pf_ValueHolder,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as GameObject;
+			tValueHolder= Instantiate(Pf_ValueHolder,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity);
 		}
 
 		//値を保持しているゲームオブジェクトを構成しているスクリプトを保持

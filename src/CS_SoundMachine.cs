@@ -24,21 +24,21 @@ public class CS_SoundMachine : MonoBehaviour
 		
 		// Each channel gets its own AudioSource copy so stopping one never cuts the others.
 		// Doppler is off because the box follows the camera.
-		pAudioSourceBox_BGM = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity) as GameObject;
+		pAudioSourceBox_BGM = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity);
 		pAudioSourceBox_BGM.transform.parent = transform;
 		pAudioSourceBox_BGM.GetComponent<AudioSource>().playOnAwake = false;
 		pAudioSourceBox_BGM.GetComponent<AudioSource>().dopplerLevel = 0f;
 		pAudioSourceBox_BGM.GetComponent<AudioSource>().loop = true;
 		pAudioSourceBox_BGM.GetComponent<AudioSource>().Stop();
 		
-		pAudioSourceBox_Jingle = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity) as GameObject;
+		pAudioSourceBox_Jingle = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity);
 		pAudioSourceBox_Jingle.transform.parent = transform;
 		pAudioSourceBox_Jingle.GetComponent<AudioSource>().playOnAwake = false;
 		pAudioSourceBox_Jingle.GetComponent<AudioSource>().dopplerLevel = 0f;
 		pAudioSourceBox_Jingle.GetComponent<AudioSource>().loop = false;
 		pAudioSourceBox_Jingle.GetComponent<AudioSource>().Stop();
 		
-		pAudioSourceBox_SE = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity) as GameObject;
+		pAudioSourceBox_SE = Instantiate(Pf_AudioSource_box, new Vector3(0,0,0), Quaternion.identity);
 		pAudioSourceBox_SE.transform.parent = transform;
 		pAudioSourceBox_SE.GetComponent<AudioSource>().playOnAwake = false;
 		pAudioSourceBox_SE.GetComponent<AudioSource>().dopplerLevel = 0f;
