@@ -352,9 +352,7 @@ public class AdMobManager : MonoBehaviour
         print("リワードきたのでバリューホルダに伝えますよん");
         // Needs an object tagged ValueHolder with a CS_ValueHolder component, or the reward is
         // lost.
-        GameObject vH = GameObject.FindWithTag("ValueHolder");
-        CS_ValueHolder ovH = vH.GetComponent<CS_ValueHolder>();
-        ovH.RewardBasedVideoRewarded();
+        GameObject.FindWithTag("ValueHolder").GetComponent<CS_ValueHolder>().RewardBasedVideoRewarded();
     }
 
 

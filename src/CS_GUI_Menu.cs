@@ -164,8 +164,7 @@ public class CS_GUI_Menu : MonoBehaviour
 		this.cutIn_reward.SetActive (false);
 		this.cutIn_network.SetActive (false);
 
-		GameObject lObject = this.transform.Find ("cPanel/snd_off").gameObject;
-		lObject.SetActive (!this.gValueHolder.toggleSound);
+		this.transform.Find ("cPanel/snd_off").gameObject.SetActive (!this.gValueHolder.toggleSound);
 
 		this.SetEntitleButtons ();
 
@@ -218,7 +217,6 @@ public class CS_GUI_Menu : MonoBehaviour
 
 	public void MessageReceiverFromButton (int theValue)
 	{
-		GameObject lObject;
 		bool ignition = false;
 
 		if (this.gValueHolder.open_shopping) {
@@ -261,8 +259,7 @@ public class CS_GUI_Menu : MonoBehaviour
 				this.gValueHolder.SetPlayerPrefs ("toggleSound");
 				gSoundMachine.ToggleMute ();
 
-				lObject = this.transform.Find ("cPanel/snd_off").gameObject;
-				lObject.SetActive (!this.gValueHolder.toggleSound);
+				this.transform.Find ("cPanel/snd_off").gameObject.SetActive (!this.gValueHolder.toggleSound);
 				break;
 			case	5486:		//OnScreenMenuButtonが押された場合
 				this.ToggleMenu ();
@@ -411,8 +408,7 @@ public class CS_GUI_Menu : MonoBehaviour
 					if (lhGameManager == null) {
 						print ("gGameManagerが見つからない！:Menu");
 					}else {
-						CS_GameManager csGameManager = lhGameManager.GetComponent<CS_GameManager> ();
-						csGameManager.SetEJ ();
+						lhGameManager.GetComponent<CS_GameManager> ().SetEJ ();
 					}
 				}
 				break;
@@ -651,8 +647,7 @@ public class CS_GUI_Menu : MonoBehaviour
 		//ポーズボタンが押された際に、見えているオブジェクトにポーズ通知を送る
 		this.gValueHolder.togglePause = this.gValueHolder.open_menu_pause;
 		// FindObjectsOfType returns only active objects, so inactive ones miss the pause notice.
-		object[] lArray = GameObject.FindObjectsOfType (typeof(GameObject));
-		foreach (GameObject lObject in lArray) {
+		foreach (GameObject lObject in GameObject.FindObjectsOfType (typeof(GameObject))) {
 			lObject.SendMessage ("OnTogglePause", this.gValueHolder.togglePause, SendMessageOptions.DontRequireReceiver);
 		}
 	}
@@ -668,12 +663,12 @@ public class CS_GUI_Menu : MonoBehaviour
 			// counter. A negative count also lands here, and its negative remainder would index
 			// the sprite array out of range.
 			if (0 < keta || i == 0) {			//0以下ならスプライトを変えて完了にしているので、枚数表示の際の最低桁数１だけ済ましてあげる
-				int geiro = keta % 10;			//10で割った余りを求めれば現在見ている桁が確定する
-				this.pKetaArray_coins [i].GetComponent<Image> ().sprite = this.pNumArray_24x40 [geiro];
+				int digit = keta % 10;			//10で割った余りを求めれば現在見ている桁が確定する
+				this.pKetaArray_coins [i].GetComponent<Image> ().sprite = this.pNumArray_24x40 [digit];
 				this.pKetaArray_coins[i].SetActive(true);
 				// Subtracting the remainder before dividing leaves an exact multiple of 10, so the
 				// division drops exactly one digit.
-				keta -= geiro;					//ゲットした桁のデータをNewVに整数で残す
+				keta -= digit;					//ゲットした桁のデータをNewVに整数で残す
 				keta /= 10;						//ひと桁下がるので桁数に従って小さくする
 			}else {
 				//表示スプライトはいじらない

@@ -219,9 +219,9 @@ public class CS_GUI_Title : MonoBehaviour
 				gValueHolder.SetPlayerPrefs ("instcount");
 				//遊び方ページに飛ぶ
 				if (gValueHolder.language == 0) {
-					Application.OpenURL (("http://melrovia.example/prize/howtoe.html"));
+					Application.OpenURL ("http://melrovia.example/prize/howtoe.html");
 				} else {
-					Application.OpenURL (("http://melrovia.example/prize/howtoj.html"));
+					Application.OpenURL ("http://melrovia.example/prize/howtoj.html");
 				}
 			} else if (theValue == 33265) {
 				//新アプリ
@@ -231,32 +231,32 @@ public class CS_GUI_Title : MonoBehaviour
 					// Platform names are compared as exact strings. An unmatched platform falls
 					// back to the general apps index.
 					if (gPlatformer.platform == "android") {
-						Application.OpenURL (("http://melrovia.example/apps/android_e.html"));
+						Application.OpenURL ("http://melrovia.example/apps/android_e.html");
 					} else if (gPlatformer.platform == "ios") {
-						Application.OpenURL (("http://melrovia.example/apps/ios_e.html"));
+						Application.OpenURL ("http://melrovia.example/apps/ios_e.html");
 					} else if (gPlatformer.platform == "amazon") {
-						Application.OpenURL (("http://melrovia.example/apps/amazon_e.html"));
+						Application.OpenURL ("http://melrovia.example/apps/amazon_e.html");
 					} else {
-						Application.OpenURL (("http://melrovia.example/apps/indexe.html"));
+						Application.OpenURL ("http://melrovia.example/apps/indexe.html");
 					}
 				} else {
 					if (gPlatformer.platform == "android") {
-						Application.OpenURL (("http://melrovia.example/apps/android_j.html"));
+						Application.OpenURL ("http://melrovia.example/apps/android_j.html");
 					} else if (gPlatformer.platform == "ios") {
-						Application.OpenURL (("http://melrovia.example/apps/ios_j.html"));
+						Application.OpenURL ("http://melrovia.example/apps/ios_j.html");
 					} else if (gPlatformer.platform == "amazon") {
-						Application.OpenURL (("http://melrovia.example/apps/amazon_j.html"));
+						Application.OpenURL ("http://melrovia.example/apps/amazon_j.html");
 					} else {
-						Application.OpenURL (("http://melrovia.example/apps/index.html"));
+						Application.OpenURL ("http://melrovia.example/apps/index.html");
 					}
 				}
 			} else if (theValue == 40557) {
 				//その他のゲーム
 				gSoundMachine.PlaySE (IF_select);
 				if (gValueHolder.language == 0) {
-					Application.OpenURL (("http://melrovia.example/indexe.html"));
+					Application.OpenURL ("http://melrovia.example/indexe.html");
 				} else {
-					Application.OpenURL (("http://melrovia.example/"));
+					Application.OpenURL ("http://melrovia.example/");
 				}
 			}
 			

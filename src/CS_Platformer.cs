@@ -120,14 +120,11 @@ public class CS_Platformer : MonoBehaviour {
 				int ad_hour = ad_hour02 - ad_hour01;
 				
 				//分を計算
-				int ad_s01 = ad_m01;
-				int ad_s02 = ad_m02;
-				
-				ad_s02 = ad_s02 + ad_hour * 60;
-				int ad_sec = ad_s02 - ad_s01;
+				ad_m02 = ad_m02 + ad_hour * 60;
+				int ad_minute = ad_m02 - ad_m01;
 				
 				// Strictly more than 20 minutes must pass, so exactly 20 does not show an ad.
-				if (20 < ad_sec) {
+				if (20 < ad_minute) {
 					adFlag = true;
 				}
 			}
